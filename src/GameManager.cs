@@ -1,0 +1,16 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Game Master
+/// </summary>
+public class GameManager : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+}
