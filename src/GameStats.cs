@@ -24,6 +24,7 @@ public class GameStats : MonoBehaviour {
     void Awake() {
         if (Instance != null) {
             Destroy(gameObject);
+            return;
         }
 
         Instance = this;
