@@ -21,7 +21,10 @@ public class HostTests {
     }
 
     static Host AtCauldron(int patient) {
-        Host host = Meet(patient);
+        return ClickToCauldron(Meet(patient));
+    }
+
+    static Host ClickToCauldron(Host host) {
         for (int i = 0; i < 9 && host.scene == 1; i++) {
             host.Command("click");
         }
@@ -115,10 +118,7 @@ public class HostTests {
         host.Command("play");
         List<string> seen = new List<string>();
         for (int round = 0; round < 3; round++) {
-            for (int i = 0; i < 9 && host.scene == 1; i++) {
-                host.Command("click");
-            }
-            string info = Text(host.Show());
+            string info = Text(ClickToCauldron(host).Show());
             seen.Add(info.Split(' ')[0]);
             foreach (string name in info.Substring(info.IndexOf(": ") + 2).Split(", ")) {
                 host.Command("drop " + name);
