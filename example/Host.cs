@@ -58,7 +58,7 @@ public class Host {
     /// </summary>
     public string Command(string line) {
         string[] words = line.Split(' ');
-        GameObject button = buttons.Keys.FirstOrDefault(b => b != null && b.activeInHierarchy && b.name == line);
+        GameObject button = Buttons().FirstOrDefault(b => b.name == line);
         Ingredient ingredient = words.Length == 2 && words[0] == "drop"
             ? ingredients.FirstOrDefault(i => i.type.ToString() == words[1]) : null;
         if (line == "click") {
@@ -88,9 +88,15 @@ public class Host {
             shown.AppendLine("  audible: " + string.Join(" ",
                 cauldron.volumeNames.Where(n => cauldron.mixer.GetFloat(n, out float volume) && volume > -80f)));
         }
-        shown.AppendLine("  buttons: " + string.Join(" ",
-            buttons.Keys.Where(b => b != null && b.activeInHierarchy).Select(b => b.name)));
+        shown.AppendLine("  buttons: " + string.Join(" ", Buttons().Select(b => b.name)));
         return shown.ToString();
+    }
+
+    /// <summary>
+    /// The buttons there are: those whose object is alive and active.
+    /// </summary>
+    IEnumerable<GameObject> Buttons() {
+        return buttons.Keys.Where(b => b != null && b.activeInHierarchy);
     }
 
     static string Show(Color color) {
