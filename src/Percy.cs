@@ -65,7 +65,7 @@ public class Percy : MonoBehaviour
 
         if (str.Length > MaxChars)
         {
-            str = main_str.Substring(0, MaxChars);
+            str = str.Substring(0, MaxChars);
         }
 
         // A page with no space or punctuation would be trimmed to empty, and Last() then throws.

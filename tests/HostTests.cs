@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using BelreTix.Utility;
 
@@ -59,6 +61,18 @@ public class HostTests {
         Assert.EndsWith("those brave knights.", pages[3]);
         Assert.All(pages.Take(4), page => Assert.True(page.Length <= 80 && !char.IsLetterOrDigit(page.Last())));
         Assert.Equal(5, pages.Count);
+
+        // A complaint of three pages: each page goes on where the last one ended.
+        host = Meet(2);
+        BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Instance;
+        Text bubble = ((List<Text>)typeof(Host).GetField("texts", hidden).GetValue(host))[4];
+        Percy percy = bubble.transform.parent.gameObject.GetComponent<Percy>();
+        string complaint = string.Concat(Enumerable.Repeat("A dragon bit me. ", 12));
+        typeof(Percy).GetField("FingerComplaints", hidden).SetValue(percy, new[] { complaint });
+        typeof(Percy).GetField("textPosition", hidden).SetValue(percy, 0);
+        percy.TriggerSpeech();
+        string told = Text(host.Show()) + Text(host.Command("click")) + Text(host.Command("click"));
+        Assert.Equal(complaint, told);
     }
 
     [Fact]
