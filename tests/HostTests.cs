@@ -138,10 +138,12 @@ public class HostTests {
                 host.Command("drop " + name);
             }
             host.Command("drop Flask");
-            host.Command("next");
+            if (round < 2) {
+                host.Command("next");
+            }
         }
         Assert.Equal(new[] { "Chris", "Jeffey", "Percy" }, seen.OrderBy(name => name));
-        host.Command("menu");
+        Assert.StartsWith("scene 0\n", host.Command("menu"));
         Assert.Same(stats, GameStats.Instance);
     }
 }
