@@ -102,10 +102,8 @@ namespace BelreTix
             // Exact comparison with no tolerance; an empty array yields true.
             bool equal = true;
 
-            double e;
             foreach (double d in array) {
-                e = (double)d;
-                equal = equal && (e == s);
+                equal = equal && (d == s);
             }
 
             return equal;
