@@ -33,7 +33,7 @@ namespace BelreTix
             {
                 temp[i] = new ReflectanceCurve();
                 temp[i].SetRGB(inputs[i].linear);
-                temp[i].Curve = Math.MPow(temp[i].Curve, 1d / (double)inputs.Length);
+                temp[i].Curve = Math.MPow(temp[i].Curve, 1d / inputs.Length);
                 result.Curve = Math.VMult(result.Curve, temp[i].Curve);                
             }
 

@@ -31,7 +31,7 @@ namespace BelreTix.Utility
                 temp[i].SetRGB(e.Current.linear);
                 // Exponent 1/n turns the product into a geometric mean; with three inputs each
                 // uses 1/3.
-                temp[i].Curve = Math.MPow(temp[i].Curve, 1d / (double)temp.Length);
+                temp[i].Curve = Math.MPow(temp[i].Curve, 1d / temp.Length);
                 result.Curve = Math.VMult(result.Curve, temp[i].Curve);
             }
 
