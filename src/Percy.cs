@@ -60,8 +60,7 @@ public class Percy : MonoBehaviour
         int startpos = textPosition;
         textPosition += MaxChars;
 
-        string main_str = speech;
-        string str = main_str.Substring(startpos);
+        string str = speech.Substring(startpos);
 
         if (str.Length > MaxChars)
         {
