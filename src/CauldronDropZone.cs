@@ -63,7 +63,7 @@ public class CauldronDropZone : MonoBehaviour, IDropHandler {
             GameStats.CorrectIngredients.AddLast(recipes[patientIndex].ingredients[i]);
         }
 
-        patientInfo[patientIndex].gameObject.SetActive(true);
+        patientInfo[patientIndex].SetActive(true);
 	}
 
     public void OnDrop(PointerEventData eventData) {

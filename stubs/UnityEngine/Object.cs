@@ -68,7 +68,6 @@ namespace UnityEngine {
 
         public Transform transform { get; private set; }
         public bool activeSelf { get; private set; }
-        public GameObject gameObject { get { return this; } }
 
         public bool activeInHierarchy {
             get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
